@@ -1,0 +1,58 @@
+using QRCoder;
+using System;
+using System.IO;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace WiFiToQR
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [QueryProperty("WifiQR", "WifiQR")]
+    [QueryProperty("WifiName", "WifiName")]
+    public partial class PageResult : ContentPage
+    {
+        string wifiQR;
+        string wifiName;
+
+        public string WifiQR
+        {
+            get { return wifiQR; }
+            // Shell passes query values still URL-encoded, so the payload is unescaped before
+            // encoding; the QR is rebuilt every time this property is set.
+            set { wifiQR = Uri.UnescapeDataString(value); Generator.Source = CreateQRCode(); }
+        }
+
+        public string WifiName
+        {
+            get { return wifiName; }
+            set { wifiName = Uri.UnescapeDataString(value); QRWifiName.Text = wifiName; }
+        }
+
+        public PageResult()
+        {
+            InitializeComponent();
+        }
+
+        private ImageSource CreateQRCode()
+        {
+            // Generate QR code
+            QRCodeGenerator qrGenerator = new QRCodeGenerator();
+            // ECC level L gives the smallest symbol for a given payload length.
+            QRCodeData qrCodeData = qrGenerator.CreateQrCode(wifiQR, QRCodeGenerator.ECCLevel.L);
+
+            // Convert to bitmap
+            BitmapByteQRCode bw = new BitmapByteQRCode(qrCodeData);
+            // Each QR module is drawn 20 pixels wide.
+            byte[] qrCodeAsBitmapByteArray = bw.GetGraphic(20);
+
+            // Load bitmap to image
+            Image qrCodeImage = new Image()
+            {
+                Source = ImageSource.FromStream(() => new MemoryStream(qrCodeAsBitmapByteArray))
+            };
+
+            // The factory creates a new stream on each call, so the image source can be reloaded.
+            return qrCodeImage.Source;
+        }
+    }
+}

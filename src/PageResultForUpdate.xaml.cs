@@ -1,0 +1,59 @@
+using System;
+using QRCoder;
+using System.IO;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using static Xamarin.Forms.MessagingCenter;
+
+namespace WiFiToQR
+{
+    [QueryProperty(nameof(WifiQR), nameof(WifiQR))]
+    [QueryProperty(nameof(WifiName), nameof(WifiName))]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PageResultForUpdate : ContentPage
+    {
+        string wifiQR;
+        string wifiName;
+        
+        public string WifiQR {
+            get => wifiQR;
+            set
+            {
+                // Shell passes query values still percent-encoded, so they are decoded before use.
+                // Setting WifiQR rebuilds the QR image at once, which works only because
+                // InitializeComponent has already created Generator.
+                wifiQR = Uri.UnescapeDataString(value);
+                Generator.Source = CreateQRCode();
+            }
+        }
+
+        public string WifiName {
+            get => wifiName;
+            set {
+                wifiName = Uri.UnescapeDataString(value);
+                QRWifiName.Text = wifiName;
+            }
+        }
+
+        public PageResultForUpdate()
+        {
+            InitializeComponent();
+        }
+
+        private ImageSource CreateQRCode()
+        {
+            QRCodeGenerator qrGenerator = new QRCodeGenerator();
+            QRCodeData qrCodeData = qrGenerator.CreateQrCode(wifiQR, QRCodeGenerator.ECCLevel.L);
+            BitmapByteQRCode qrCode = new BitmapByteQRCode(qrCodeData);
+            // Each QR module is drawn 20 pixels wide.
+            byte[] qrCodeAsBitmapByteArray = qrCode.GetGraphic(20);
+
+            Image image = new Image
+            {
+                Source = ImageSource.FromStream(() => new MemoryStream(qrCodeAsBitmapByteArray)),
+            };
+
+            return image.Source;
+        }
+    }
+}
