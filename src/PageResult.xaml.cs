@@ -17,15 +17,15 @@ namespace WiFiToQR
         public string WifiQR
         {
             get { return wifiQR; }
-            // Shell passes query values still URL-encoded, so the payload is unescaped before
-            // encoding; the QR is rebuilt every time this property is set.
-            set { wifiQR = Uri.UnescapeDataString(value); Generator.Source = CreateQRCode(); }
+            // Shell has already decoded the query value once; the QR is rebuilt every time this
+            // property is set.
+            set { wifiQR = value; Generator.Source = CreateQRCode(); }
         }
 
         public string WifiName
         {
             get { return wifiName; }
-            set { wifiName = Uri.UnescapeDataString(value); QRWifiName.Text = wifiName; }
+            set { wifiName = value; QRWifiName.Text = wifiName; }
         }
 
         public PageResult()

@@ -19,10 +19,10 @@ namespace WiFiToQR
             get => wifiQR;
             set
             {
-                // Shell passes query values still percent-encoded, so they are decoded before use.
+                // Shell has already decoded the query value once, so it is used as it is.
                 // Setting WifiQR rebuilds the QR image at once, which works only because
                 // InitializeComponent has already created Generator.
-                wifiQR = Uri.UnescapeDataString(value);
+                wifiQR = value;
                 Generator.Source = CreateQRCode();
             }
         }
@@ -30,7 +30,7 @@ namespace WiFiToQR
         public string WifiName {
             get => wifiName;
             set {
-                wifiName = Uri.UnescapeDataString(value);
+                wifiName = value;
                 QRWifiName.Text = wifiName;
             }
         }

@@ -183,9 +183,9 @@ namespace WiFiToQR.ViewModel
                     var WifiQR = $"WIFI:S:{detail.WiFiName};T:{detail.WiFiSecurity};P:{detail.WiFiPassword};{(detail.IsHidden ? "H:true" : "")};";
 
                     // Navigation runs before the save, so the result page opens even if the update
-                    // later throws. The query values are inserted without escaping, so '&' or '='
-                    // in a name or password would split the query string.
-                    await Shell.Current.GoToAsync($"{nameof(PageSavedQR)}/{nameof(PageEditQR)}/{nameof(PageResultForUpdate)}?WifiQR={WifiQR}&WifiName={detail.WiFiName}");
+                    // later throws. The query values are escaped, so '&' or '=' in a name or
+                    // password cannot split the query string.
+                    await Shell.Current.GoToAsync($"{nameof(PageSavedQR)}/{nameof(PageEditQR)}/{nameof(PageResultForUpdate)}?WifiQR={Uri.EscapeDataString(WifiQR)}&WifiName={Uri.EscapeDataString(detail.WiFiName)}");
 
                     await wifiDetailRepository.UpdateWifiDetailAsync(detail);
 

@@ -123,9 +123,9 @@ namespace WiFiToQR.ViewModel
                     }
                     var WifiQR = $"WIFI:S:{detail.WiFiName};T:{detail.WiFiSecurity};P:{detail.WiFiPassword};{(detail.IsHidden ? "H:true" : "")};";
 
-                    // Opens the result page before the record is stored; values go into the query
-                    // unescaped.
-                    await Shell.Current.GoToAsync($"{nameof(PageGenerator)}/{nameof(PageResult)}?WifiQR={ WifiQR }&WifiName={detail.WiFiName}");
+                    // Opens the result page before the record is stored; values are escaped so
+                    // that & = + % # reach it as typed.
+                    await Shell.Current.GoToAsync($"{nameof(PageGenerator)}/{nameof(PageResult)}?WifiQR={ Uri.EscapeDataString(WifiQR) }&WifiName={Uri.EscapeDataString(detail.WiFiName)}");
 
                     await wifiDetailRepository.AddWifiDetailAsync(detail);
 

@@ -45,7 +45,7 @@ namespace WiFiToQR.ViewModel
 
                     // Reuses the generator's result route, so viewing a saved entry opens the same
                     // page as a freshly created one.
-                    await Shell.Current.GoToAsync($"{nameof(PageGenerator)}/{nameof(PageResult)}?WifiQR={WifiQR}&WifiName={SelectedWiFiDetail.WiFiName}");
+                    await Shell.Current.GoToAsync($"{nameof(PageGenerator)}/{nameof(PageResult)}?WifiQR={Uri.EscapeDataString(WifiQR)}&WifiName={Uri.EscapeDataString(SelectedWiFiDetail.WiFiName)}");
                     return;
                 });
             }
