@@ -19,6 +19,7 @@ namespace WiFiToQR
             Routing.RegisterRoute("PageGenerator/PageResult", typeof(PageResult));
             Routing.RegisterRoute("PageSavedQR/PageEditQR", typeof(PageEditQR));
             Routing.RegisterRoute("PageSavedQR/PageEditQR/PageResultForUpdate", typeof(PageResultForUpdate));
+            Routing.RegisterRoute("PageHistoryList", typeof(PageSavedQR));
         }
 
         public System.Windows.Input.ICommand GoToGoogleCommand
