@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using StandIn;
 using Xamarin.Forms;
 using Xunit;
@@ -40,7 +41,7 @@ namespace WiFiToQR.Tests
         }
 
         [Fact]
-        public void SaveAndViewShowsTheQRCodeExactlyAsTypedAndStoresTheNetwork()
+        public async Task SaveAndViewShowsTheQRCodeExactlyAsTypedAndStoresTheNetwork()
         {
             Fill("a&b=c+d%41#", "a&b=c+d%41#", "None", "No");
 
@@ -50,7 +51,7 @@ namespace WiFiToQR.Tests
             Assert.Equal("a&b=c+d%41#", result.WifiName);
             Assert.Equal("WIFI:S:a&b=c+d%41#;T:None;P:a&b=c+d%41#;;", result.WifiQR);
             var image = (StreamImageSource)result.FindByName<Image>("Generator").Source;
-            var bitmap = new BinaryReader(image.Stream(CancellationToken.None).Result).ReadBytes(2);
+            var bitmap = new BinaryReader(await image.Stream(CancellationToken.None)).ReadBytes(2);
             Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(bitmap));
             Assert.Equal("a&b=c+d%41#", Assert.Single(Stored).WiFiName);
         }

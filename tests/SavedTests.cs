@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using StandIn;
 using WiFiToQR.Standard.Models;
 using WiFiToQR.Standard.Services;
@@ -92,7 +93,7 @@ namespace WiFiToQR.Tests
         }
 
         [Fact]
-        public void DeleteRemovesTheNetworkOnlyWhenConfirmed()
+        public async Task DeleteRemovesTheNetworkOnlyWhenConfirmed()
         {
             Add("Home", "pw", "WEP", false);
             Add("Office", "pw2", "None", false);
@@ -107,7 +108,7 @@ namespace WiFiToQR.Tests
             Assert.Equal("Office", Assert.Single(Stored).WiFiName);
             Assert.Equal("Deleted Successfully", Phone.Shown.Last());
 
-            new WifiDetailService().RemoveWifiDetailAsync(Stored.Single()).Wait();
+            await new WifiDetailService().RemoveWifiDetailAsync(Stored.Single());
             Tap("Office", "DELETE QR");
             Assert.Equal("Failed to delete something went wrong", Phone.Shown.Last());
         }
