@@ -1,6 +1,5 @@
 using System.Linq;
 using StandIn;
-using WiFiToQR.Standard.Models;
 using Xamarin.Forms;
 using Xunit;
 
@@ -39,8 +38,7 @@ namespace WiFiToQR.Tests
 
             Assert.IsType<PageSavedQR>(Phone.ShownPage);
             Assert.EndsWith("/PageHistoryList", Shell.CurrentState.Location.ToString());
-            var list = Descendants(Phone.ShownPage).OfType<CollectionView>().Single();
-            Assert.Equal(new[] { "Home", "Office" }, list.ItemsSource.Cast<WifiDetail>().Select(d => d.WiFiName));
+            Assert.Equal(new[] { "Home", "Office" }, Listed);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
 using StandIn;
-using WiFiToQR.Standard.Models;
 using WiFiToQR.Standard.Services;
 using Xamarin.Forms;
 using Xunit;
@@ -10,8 +9,6 @@ namespace WiFiToQR.Tests
 {
     public class SavedTests : Screen
     {
-        static string[] Listed => Descendants(Phone.ShownPage).OfType<CollectionView>().Single().ItemsSource.Cast<WifiDetail>().Select(d => d.WiFiName).ToArray();
-
         [Fact]
         public void SavedNetworksAreListed()
         {

@@ -55,6 +55,11 @@ namespace WiFiToQR.Tests
 
         protected static List<WifiDetail> Stored => new WifiDetailService().GetWifiDetails().ToList();
 
+        /// <summary>
+        /// The names in the shown page's list.
+        /// </summary>
+        protected static string[] Listed => Descendants(Phone.ShownPage).OfType<CollectionView>().Single().ItemsSource.Cast<WifiDetail>().Select(d => d.WiFiName).ToArray();
+
         protected static IEnumerable<Element> Descendants(Element element)
         {
             foreach (var child in ((IElementController)element).LogicalChildren)
