@@ -43,13 +43,13 @@ namespace WiFiToQR.Tests
         [Fact]
         public async Task SaveAndViewShowsTheQRCodeExactlyAsTypedAndStoresTheNetwork()
         {
-            Fill("a&b=c+d%41#", "a&b=c+d%41#", "None", "No");
+            Fill("a&b=c+d%41#", "a&b=c+d%41#;\"", "None", "No");
 
             Click("Save and View Wifi QR");
 
             var result = Assert.IsType<PageResult>(Phone.ShownPage);
             Assert.Equal("a&b=c+d%41#", result.WifiName);
-            Assert.Equal("WIFI:S:a&b=c+d%41#;T:None;P:a&b=c+d%41#;;", result.WifiQR);
+            Assert.Equal("WIFI:S:a&b=c+d%41#;T:None;P:a&b=c+d%41#\\;\\\";;", result.WifiQR);
             var image = (StreamImageSource)result.FindByName<Image>("Generator").Source;
             var bitmap = new BinaryReader(await image.Stream(CancellationToken.None)).ReadBytes(2);
             Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(bitmap));

@@ -26,14 +26,14 @@ namespace WiFiToQR.Tests
         public void ViewShowsTheListedNetworksQRCode()
         {
             Add("Home", "pw", "WEP", false);
-            Add("a&b=c+d%41#", "x#y", "WPA/WPA2", true);
+            Add("a&b=c+d%41#;", "x#y:z", "WPA/WPA2", true);
             SelectFlyoutItem("Saved WiFi QR Codes");
 
-            Tap("a&b=c+d%41#", "VIEW QR");
+            Tap("a&b=c+d%41#;", "VIEW QR");
 
             var result = Assert.IsType<PageResult>(Phone.ShownPage);
-            Assert.Equal("a&b=c+d%41#", result.WifiName);
-            Assert.Equal("WIFI:S:a&b=c+d%41#;T:WPA/WPA2;P:x#y;H:true;", result.WifiQR);
+            Assert.Equal("a&b=c+d%41#;", result.WifiName);
+            Assert.Equal("WIFI:S:a&b=c+d%41#\\;;T:WPA/WPA2;P:x#y\\:z;H:true;", result.WifiQR);
         }
 
         [Fact]
@@ -62,13 +62,13 @@ namespace WiFiToQR.Tests
             Add("Home", "pw", "WEP", false);
             SelectFlyoutItem("Saved WiFi QR Codes");
             Tap("Home", "UPDATE QR");
-            Fill("a&b=c+d%41#", "p+w", "WPA/WPA2", "Yes");
+            Fill("a&b=c+d%41#", "p+w,\\", "WPA/WPA2", "Yes");
 
             Click("Update and View Wifi QR");
 
             var result = Assert.IsType<PageResultForUpdate>(Phone.ShownPage);
             Assert.Equal("a&b=c+d%41#", result.WifiName);
-            Assert.Equal("WIFI:S:a&b=c+d%41#;T:WPA/WPA2;P:p+w;H:true;", result.WifiQR);
+            Assert.Equal("WIFI:S:a&b=c+d%41#;T:WPA/WPA2;P:p+w\\,\\\\;H:true;", result.WifiQR);
             Assert.Equal("a&b=c+d%41#", Assert.Single(Stored).WiFiName);
         }
 

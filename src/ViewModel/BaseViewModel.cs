@@ -17,5 +17,13 @@ namespace WiFiToQR.ViewModel
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
             }
         }
+        /// <summary>
+        /// Puts a backslash before \ ; , : and " so that a scanner reads a name or password in a
+        /// WIFI: payload as it was typed.
+        /// </summary>
+        public static string EscapeWifi(string value)
+        {
+            return value?.Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace(":", "\\:").Replace("\"", "\\\"");
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace WiFiToQR.ViewModel
         /// "WIFI:S:Home;T:WPA/WPA2;P:pw;;". The hidden flag adds "H:true" before the final
         /// semicolon.
         /// </summary>
-        public string WiFiQR => $"WIFI:S:{WifiName};T:{WifiSecurity};P:{WifiPassword};{(IsHidden ? "H:true" : "")};";
+        public string WiFiQR => $"WIFI:S:{EscapeWifi(WifiName)};T:{WifiSecurity};P:{EscapeWifi(WifiPassword)};{(IsHidden ? "H:true" : "")};";
         public bool Yes
         {
             get => yes;
@@ -180,7 +180,7 @@ namespace WiFiToQR.ViewModel
                     }
                     // Builds the same payload as WiFiQR but from the snapshot taken above, so the
                     // string and the stored record match.
-                    var WifiQR = $"WIFI:S:{detail.WiFiName};T:{detail.WiFiSecurity};P:{detail.WiFiPassword};{(detail.IsHidden ? "H:true" : "")};";
+                    var WifiQR = $"WIFI:S:{EscapeWifi(detail.WiFiName)};T:{detail.WiFiSecurity};P:{EscapeWifi(detail.WiFiPassword)};{(detail.IsHidden ? "H:true" : "")};";
 
                     // Navigation runs before the save, so the result page opens even if the update
                     // later throws. The query values are escaped, so '&' or '=' in a name or

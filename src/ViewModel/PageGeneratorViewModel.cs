@@ -68,7 +68,7 @@ namespace WiFiToQR.ViewModel
         /// Reads the field, not the property, so it follows IsHidden. Example: hidden "true" gives
         /// "...P:pw;H:true;".
         /// </summary>
-        public string WiFiQR => $"WIFI:S:{WifiName};T:{WifiSecurity};P:{WifiPassword};{(bool.Parse(isHidden) ? "H:true" : "")};";
+        public string WiFiQR => $"WIFI:S:{EscapeWifi(WifiName)};T:{WifiSecurity};P:{EscapeWifi(WifiPassword)};{(bool.Parse(isHidden) ? "H:true" : "")};";
         #endregion
 
         #region Commands
@@ -121,7 +121,7 @@ namespace WiFiToQR.ViewModel
                         await Application.Current.MainPage.DisplayAlert("Required Field Validation", "The Wi-Fi Name is a required field", "Ok");
                         return;
                     }
-                    var WifiQR = $"WIFI:S:{detail.WiFiName};T:{detail.WiFiSecurity};P:{detail.WiFiPassword};{(detail.IsHidden ? "H:true" : "")};";
+                    var WifiQR = $"WIFI:S:{EscapeWifi(detail.WiFiName)};T:{detail.WiFiSecurity};P:{EscapeWifi(detail.WiFiPassword)};{(detail.IsHidden ? "H:true" : "")};";
 
                     // Opens the result page before the record is stored; values are escaped so
                     // that & = + % # reach it as typed.

@@ -41,7 +41,7 @@ namespace WiFiToQR.ViewModel
             {
                 return new Command<WifiDetail>(async (WifiDetail SelectedWiFiDetail) =>
                 {
-                    var WifiQR = $"WIFI:S:{SelectedWiFiDetail.WiFiName};T:{SelectedWiFiDetail.WiFiSecurity};P:{SelectedWiFiDetail.WiFiPassword};{(SelectedWiFiDetail.IsHidden ? "H:true" : "")};";
+                    var WifiQR = $"WIFI:S:{EscapeWifi(SelectedWiFiDetail.WiFiName)};T:{SelectedWiFiDetail.WiFiSecurity};P:{EscapeWifi(SelectedWiFiDetail.WiFiPassword)};{(SelectedWiFiDetail.IsHidden ? "H:true" : "")};";
 
                     // Reuses the generator's result route, so viewing a saved entry opens the same
                     // page as a freshly created one.
