@@ -41,7 +41,7 @@ namespace WiFiToQR.Tests
         }
 
         [Fact]
-        public async Task SaveAndViewShowsTheQRCodeExactlyAsTypedAndStoresTheNetwork()
+        public async Task SaveAndViewShowsTheTypedNetworkAsAQRCodeAndStoresIt()
         {
             Fill("a&b=c+d%41#", "a&b=c+d%41#;\"", "None", "No");
 
