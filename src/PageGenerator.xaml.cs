@@ -20,9 +20,9 @@ namespace WiFiToQR
 
         protected override bool OnBackButtonPressed()
         {
-            // Ticks are 100 ns units, so dividing by 10000 gives milliseconds; a second press
-            // within 2000 ms returns false and lets the default back handling leave the app.
-            long Now = DateTime.UtcNow.Ticks / 10000;
+            // A second press within 2000 ms returns false and lets the default back handling
+            // leave the app.
+            long Now = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
             if (Now - lastPress > 2000)
             {
                 DependencyService.Get<IMessageService>().ShortAlert("Press back again to exit");
