@@ -41,9 +41,9 @@ namespace WiFiToQR
             QRCodeData qrCodeData = qrGenerator.CreateQrCode(wifiQR, QRCodeGenerator.ECCLevel.L);
 
             // Convert to bitmap
-            BitmapByteQRCode bw = new BitmapByteQRCode(qrCodeData);
+            BitmapByteQRCode qrCode = new BitmapByteQRCode(qrCodeData);
             // Each QR module is drawn 20 pixels wide.
-            byte[] qrCodeAsBitmapByteArray = bw.GetGraphic(20);
+            byte[] qrCodeAsBitmapByteArray = qrCode.GetGraphic(20);
 
             // Load bitmap to image
             Image qrCodeImage = new Image()
