@@ -46,13 +46,8 @@ namespace WiFiToQR
             byte[] qrCodeAsBitmapByteArray = qrCode.GetGraphic(20);
 
             // Load bitmap to image
-            Image qrCodeImage = new Image()
-            {
-                Source = ImageSource.FromStream(() => new MemoryStream(qrCodeAsBitmapByteArray))
-            };
-
             // The factory creates a new stream on each call, so the image source can be reloaded.
-            return qrCodeImage.Source;
+            return ImageSource.FromStream(() => new MemoryStream(qrCodeAsBitmapByteArray));
         }
     }
 }

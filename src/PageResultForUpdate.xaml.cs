@@ -48,12 +48,7 @@ namespace WiFiToQR
             // Each QR module is drawn 20 pixels wide.
             byte[] qrCodeAsBitmapByteArray = qrCode.GetGraphic(20);
 
-            Image image = new Image
-            {
-                Source = ImageSource.FromStream(() => new MemoryStream(qrCodeAsBitmapByteArray)),
-            };
-
-            return image.Source;
+            return ImageSource.FromStream(() => new MemoryStream(qrCodeAsBitmapByteArray));
         }
     }
 }
