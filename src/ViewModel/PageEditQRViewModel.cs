@@ -211,9 +211,9 @@ namespace WiFiToQR.ViewModel
 
             // The entry is read synchronously on construction; InitializeFields reads its members
             // directly, so the lookup must return an entry for this id.
-            var wifiDetails = wifiDetailRepository.GetWifiDetailById(WifiID);
+            var wifiDetail = wifiDetailRepository.GetWifiDetailById(WifiID);
 
-            InitializeFields(wifiDetails);
+            InitializeFields(wifiDetail);
         }
 
         void InitializeFields(WifiDetail wifiDetail)
